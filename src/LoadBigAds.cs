@@ -1,0 +1,59 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using GoogleMobileAds.Api;
+
+
+/// <summary>
+/// Loads and shows menu ads from the menu scene, separately from the ads kept by Player.
+/// </summary>
+public class LoadBigAds : MonoBehaviour {
+	private InterstitialAd interstitial;
+	private RewardBasedVideoAd rewardBasedVideo;
+
+	string idBigads = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+	string idVideoAds = "YOUR_REWARDED_VIDEO_AD_UNIT_ID";
+
+	void Start(){
+		RequestInterstitial();
+		RequestRewardBasedVideo();
+	}
+	private void RequestInterstitial() {
+		this.interstitial = new InterstitialAd(idBigads);
+		AdRequest request = new AdRequest.Builder().Build();
+		this.interstitial.LoadAd(request);
+	}
+	private void RequestRewardBasedVideo()
+	{
+		this.rewardBasedVideo = RewardBasedVideoAd.Instance;
+		
+		AdRequest request = new AdRequest.Builder ().Build ();
+		this.rewardBasedVideo.LoadAd (request, idVideoAds);
+	}
+	public void ShowAdsBigFull(){
+		Player player = FindObjectOfType<Player> ();
+		if(interstitial.IsLoaded()){
+			interstitial.Show();
+		}else{
+			RequestInterstitial();
+		}
+	}
+	public void Showvideoads(){
+		Player player = FindObjectOfType<Player> ();
+		if (rewardBasedVideo.IsLoaded ()) {
+			rewardBasedVideo.Show ();
+			Time.timeScale=1f;
+		} else if (interstitial.IsLoaded ()) {
+			interstitial.Show ();
+			// Show is called on the rewarded video here even though IsLoaded just returned false
+			// for it.
+			rewardBasedVideo.Show();
+			Time.timeScale=1f;
+		} else {
+			// If nothing is loaded, only a new interstitial is requested; the rewarded video is
+			// not requested again.
+			RequestInterstitial();
+		}
+	}
+}
