@@ -228,6 +228,7 @@ public class Player : MonoBehaviour {
 			}         
 		}
 		MovePlayer ();
+		Move ();
 		if (ETCInput.GetButton("HIT")) {
 			ad.Play();
 			// The dive stops at y -3.6, so holding HIT at the bottom only plays the sound.

@@ -121,15 +121,17 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>Wakes, then starts, the behaviours that came in, and those that their Start made.</summary>
 		static void Begin() {
-			List<MonoBehaviour> all = Behaviours();
-			foreach (MonoBehaviour b in all.Where(b => !b.awoken)) {
-				b.awoken = true;
-				Call(b, "Awake");
-			}
-			foreach (MonoBehaviour b in all.Where(b => !b.started && b.enabled)) {
-				b.started = true;
-				Call(b, "Start");
+			for (List<MonoBehaviour> fresh; (fresh = Behaviours().Where(b => !b.started && b.enabled).ToList()).Count > 0;) {
+				foreach (MonoBehaviour b in fresh.Where(b => !b.awoken)) {
+					b.awoken = true;
+					Call(b, "Awake");
+				}
+				foreach (MonoBehaviour b in fresh) {
+					b.started = true;
+					Call(b, "Start");
+				}
 			}
 		}
 

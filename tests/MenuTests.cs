@@ -9,8 +9,12 @@ public class MenuTests {
 	internal static string Play(params string[] commands) {
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
+		return ShareTests.Capture(Example.Start) + Run(commands);
+	}
+
+	/// <summary>Runs the commands in the program as it stands; returns all it printed.</summary>
+	internal static string Run(params string[] commands) {
 		return ShareTests.Capture(() => {
-			Example.Start();
 			foreach (string c in commands) {
 				Example.Run(c);
 			}
@@ -27,12 +31,12 @@ public class MenuTests {
 		Assert.Equal("[menu] timeScale=1 shown=tutorial", lines[1]);
 		Assert.Equal("no method NoSuchMethod in menu", lines[2]);
 		Time.timeScale = 0;
-		Assert.Equal("[menu] timeScale=1 shown=", Lines(ShareTests.Capture(() => Example.Run("tap btnClose")))[0]);
+		Assert.Equal("[menu] timeScale=1 shown=", Lines(Run("tap btnClose"))[0]);
 	}
 
 	[Fact]
 	public void PlayLoadsGamePlay() {
-		Assert.Contains("load level GamePlay", Play("tap btnPlay"));
+		Assert.StartsWith("[GamePlay] timeScale=1", Lines(Play("tap btnPlay")).Last());
 	}
 
 	[Fact]
@@ -52,11 +56,11 @@ public class MenuTests {
 		Assert.Contains("open URL https://twitter.com/home?status=%20Funny%20With%20Panda%20Hero%20https%3A%2F%2F", output);
 		try {
 			FB.result = new ShareResult { Cancelled = true };
-			Assert.Contains("log: Share Error", ShareTests.Capture(() => Example.Run("tap btnShare")));
+			Assert.Contains("log: Share Error", Run("tap btnShare"));
 			FB.result = new ShareResult { Error = "offline" };
-			Assert.Contains("log: Share Error", ShareTests.Capture(() => Example.Run("tap btnShare")));
+			Assert.Contains("log: Share Error", Run("tap btnShare"));
 			FB.result = new ShareResult { PostId = "42" };
-			Assert.Contains("log: Post id", ShareTests.Capture(() => Example.Run("tap btnShare")));
+			Assert.Contains("log: Post id", Run("tap btnShare"));
 		} finally {
 			FB.result = new ShareResult();
 		}
