@@ -9,44 +9,43 @@ namespace GoogleMobileAds.Api {
 		}
 	}
 
-	public class InterstitialAd {
-		readonly string adUnitId;
-		bool loaded;
+	/// <summary>What both kinds of ad share: loaded by LoadAd, shown once by Show.</summary>
+	public abstract class Ad {
+		readonly string kind;
+		internal string adUnitId;
+		internal bool loaded;
 
-		public InterstitialAd(string adUnitId) {
+		internal Ad(string kind) {
+			this.kind = kind;
+		}
+		public bool IsLoaded() {
+			return loaded;
+		}
+		public void Show() {
+			if (loaded) {
+				loaded = false;
+				UnityEngine.Engine.Say("ad shown: " + kind + " " + adUnitId);
+			}
+		}
+	}
+
+	public class InterstitialAd : Ad {
+		public InterstitialAd(string adUnitId) : base("interstitial") {
 			this.adUnitId = adUnitId;
 		}
 		public void LoadAd(AdRequest request) {
 			loaded = true;
 		}
-		public bool IsLoaded() {
-			return loaded;
-		}
-		public void Show() {
-			if (loaded) {
-				loaded = false;
-				UnityEngine.Engine.Say("ad shown: interstitial " + adUnitId);
-			}
-		}
 	}
 
-	public class RewardBasedVideoAd {
+	public class RewardBasedVideoAd : Ad {
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-		string adUnitId;
-		bool loaded;
 
+		RewardBasedVideoAd() : base("rewarded video") {
+		}
 		public void LoadAd(AdRequest request, string adUnitId) {
 			this.adUnitId = adUnitId;
 			loaded = true;
-		}
-		public bool IsLoaded() {
-			return loaded;
-		}
-		public void Show() {
-			if (loaded) {
-				loaded = false;
-				UnityEngine.Engine.Say("ad shown: rewarded video " + adUnitId);
-			}
 		}
 	}
 }
