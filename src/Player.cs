@@ -167,7 +167,11 @@ public class Player : MonoBehaviour {
 					lbSecond.text = "" + second;
 				}
 				//level dat
-				if (minute >= 1 && minute < 2) {
+				if (minute < 1) {
+					if (e != null) {
+						e.speedE = 0.5f;
+					}
+				} else if (minute >= 1 && minute < 2) {
 					if (e != null) {
 						e.speedE = 1f;
 						
@@ -180,7 +184,7 @@ public class Player : MonoBehaviour {
 						
 					}
 					
-				} else if (minute > 4 && minute < 8) {
+				} else if (minute > 4 && minute <= 8) {
 					if (e != null) {
 						e.speedE = 2f;
 						
@@ -201,7 +205,7 @@ public class Player : MonoBehaviour {
 				
 				
 			}
-		} else if (minute > 3) {
+		} else if (minute > 3 && minute < 5) {
 			Enemies e = FindObjectOfType<Enemies> ();
 			if (e != null) {
 				e.speedE = 1.5f;
@@ -575,6 +579,7 @@ public class Player : MonoBehaviour {
 			RequestInterstitial();
 		}else{
 			RequestInterstitial();
+			RequestRewardBasedVideo();
 			panelShit.SetActive(false);
 			btHit[0].SetActive(false);
 			btHit[1].SetActive(false);

@@ -132,6 +132,8 @@ public class GamePlayTests {
 		Assert.Contains(" time=00 :01 ", Last(Run("frames 1")));
 		Assert.Matches(" time=01 :01 .* speeds=1,0.5,", Last(Run("frames 3600")));
 		Assert.Matches(" time=03 :.* speeds=1.5,0.5,", Last(Run("frames 7200")));
+		Assert.Matches(" time=05 :.* speeds=2,0.5,", Last(Run("frames 7200")));
+		Assert.Matches(" time=09 :.* speeds=3,0.5,", Last(Run("frames 14400")));
 	}
 
 	[Fact]
@@ -206,6 +208,7 @@ public class GamePlayTests {
 		Assert.Contains("log: show ads", second);
 		Assert.StartsWith("[GamePlay] timeScale=0 shown=note,volume ", Last(Run("click btnOk")));
 		Assert.StartsWith("[GamePlay] timeScale=1 shown=HIT,shit,volume ", Last(Run("click btnClose")));
+		Assert.Contains("ad shown: rewarded video", Run("click btnOk"));
 		Time.timeScale = 0;
 		Assert.StartsWith("[GamePlay] timeScale=1 shown=HIT,shit,volume ", Last(Run("click btnNo")));
 		string escape = Run("key Escape");
