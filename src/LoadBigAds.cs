@@ -20,6 +20,9 @@ public class LoadBigAds : MonoBehaviour {
 		RequestRewardBasedVideo();
 	}
 	private void RequestInterstitial() {
+		if (this.interstitial != null) {
+			this.interstitial.Destroy();
+		}
 		this.interstitial = new InterstitialAd(idBigads);
 		AdRequest request = new AdRequest.Builder().Build();
 		this.interstitial.LoadAd(request);
@@ -46,14 +49,13 @@ public class LoadBigAds : MonoBehaviour {
 			Time.timeScale=1f;
 		} else if (interstitial.IsLoaded ()) {
 			interstitial.Show ();
-			// Show is called on the rewarded video here even though IsLoaded just returned false
-			// for it.
-			rewardBasedVideo.Show();
+			// The rewarded video isn't loaded, so it is requested again for the next press.
+			RequestRewardBasedVideo();
 			Time.timeScale=1f;
 		} else {
-			// If nothing is loaded, only a new interstitial is requested; the rewarded video is
-			// not requested again.
+			// If nothing is loaded, both ads are requested again.
 			RequestInterstitial();
+			RequestRewardBasedVideo();
 		}
 	}
 }

@@ -36,6 +36,10 @@ namespace GoogleMobileAds.Api {
 		public void LoadAd(AdRequest request) {
 			loaded = true;
 		}
+		/// <summary>Releases the ad; it can no longer be shown.</summary>
+		public void Destroy() {
+			loaded = false;
+		}
 	}
 
 	public class RewardBasedVideoAd : Ad {

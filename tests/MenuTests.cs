@@ -67,14 +67,11 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void MenuAdsFallBackFromVideoToInterstitialToARequest() {
-		string[] shown = Lines(Play("click Showvideoads", "click Showvideoads", "click Showvideoads", "click ShowAdsBigFull",
-			"click ShowAdsBigFull", "click ShowAdsBigFull")).Where(l => l.StartsWith("ad shown")).ToArray();
-		Assert.Equal(new[] {
-			"ad shown: rewarded video YOUR_REWARDED_VIDEO_AD_UNIT_ID",
-			"ad shown: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID",
-			"ad shown: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID",
-			"ad shown: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID" }, shown);
+	public void MenuAdsFallBackFromVideoToInterstitialToARequestAndRequestTheVideoAgain() {
+		string[] shown = Lines(Play("click Showvideoads", "click Showvideoads", "click Showvideoads", "click Showvideoads",
+			"click Showvideoads", "click ShowAdsBigFull", "click ShowAdsBigFull", "click ShowAdsBigFull")).Where(l => l.StartsWith("ad shown")).ToArray();
+		string video = "ad shown: rewarded video YOUR_REWARDED_VIDEO_AD_UNIT_ID", interstitial = "ad shown: interstitial YOUR_INTERSTITIAL_AD_UNIT_ID";
+		Assert.Equal(new[] { video, interstitial, video, video, interstitial, interstitial }, shown);
 	}
 
 	[Fact]
