@@ -35,7 +35,6 @@ public class LoadBigAds : MonoBehaviour {
 		this.rewardBasedVideo.LoadAd (request, idVideoAds);
 	}
 	public void ShowAdsBigFull(){
-		Player player = FindObjectOfType<Player> ();
 		if(interstitial.IsLoaded()){
 			interstitial.Show();
 		}else{
@@ -43,7 +42,6 @@ public class LoadBigAds : MonoBehaviour {
 		}
 	}
 	public void Showvideoads(){
-		Player player = FindObjectOfType<Player> ();
 		if (rewardBasedVideo.IsLoaded ()) {
 			rewardBasedVideo.Show ();
 			Time.timeScale=1f;
