@@ -116,7 +116,6 @@ public static class Scenes {
 		GameObject checkpoint = new GameObject("checkpoint") { tag = "checkpoint" };
 		checkpoint.transform.position = new Vector3(0, -6, 0);
 		checkpoint.AddComponent<Collider2D>();
-		checkpoint.AddComponent<Camera>();
 		checkpoint.AddComponent<EventSystem>();
 	}
 }

@@ -239,16 +239,14 @@ public class Player : MonoBehaviour {
 			if(transform.position.y > -3.6f){
 				// The first child carries a second collider. While diving, the body collider is
 				// off and the child's is on; on release they swap back.
-				GameObject child = GetComponent<Player> ().gameObject.transform.GetChild (0).gameObject;
-				Player player = GetComponent<Player> ();
-				player.GetComponent<Collider2D>().enabled = false;
+				GameObject child = transform.GetChild (0).gameObject;
+				GetComponent<Collider2D>().enabled = false;
 				child.GetComponent<Collider2D> ().enabled = true;
 				transform.Translate(Vector3.down * 7 * Time.deltaTime);
 			}
 		} else {
-			GameObject child = GetComponent<Player> ().gameObject.transform.GetChild (0).gameObject;
-			Player player = GetComponent<Player> ();
-			player.GetComponent<Collider2D>().enabled = true;
+			GameObject child = transform.GetChild (0).gameObject;
+			GetComponent<Collider2D>().enabled = true;
 			child.GetComponent<Collider2D> ().enabled = false;
 		}
 		if (ETCInput.GetButton("shit")) {
@@ -379,7 +377,6 @@ public class Player : MonoBehaviour {
 	/// held, bounded at 3.6 and -3.7.
 	/// </summary>
 	void Move(){
-		Vector3 worldsPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 		
 		
 		if (Input.GetKeyDown(KeyCode.A)) {
@@ -456,8 +453,6 @@ public class Player : MonoBehaviour {
 	/// time freezes.
 	/// </summary>
 	void OnTriggerStay2D(Collider2D col){
-		GameObject child = GetComponent<Player> ().gameObject.transform.GetChild (0).gameObject;
-		Player player = GetComponent<Player> ();
 		if (col.gameObject.tag =="enemies" || col.gameObject.tag =="bot") {
 			anim.SetBool ("die",true);
 			// Gravity is turned on so the body drops during the 1.5 s before game over.

@@ -205,7 +205,6 @@ namespace UnityEngine {
 	public static class Input {
 		public static readonly List<Touch> touches = new List<Touch>();
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-		public static Vector3 mousePosition;
 		public static int touchCount => touches.Count;
 		public static Touch GetTouch(int index) {
 			return touches[index];
@@ -235,14 +234,6 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Ended }
 
 	public enum KeyCode { A, D, S, W, Escape }
-
-	public class Camera : Behaviour {
-		public static Camera main => Object.FindObjectOfType<Camera>();
-		/// <summary>No screen here: a screen point is taken as the world point.</summary>
-		public Vector3 ScreenToWorldPoint(Vector3 position) {
-			return position;
-		}
-	}
 
 	public class Animator : Behaviour {
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
