@@ -19,7 +19,7 @@ public class GameConTroler : MonoBehaviour {
 		buttonHit.SetActive (true);
 		buttonShit.SetActive (true);
 		panelPause.SetActive (false);
-		StartCoroutine (InstanceEnermies ());
+		StartCoroutine (InstanceEnemies ());
 		StartCoroutine (InstanceItem ());
 		// A stored "volume" of 1 means muted; a missing key reads as 0, so music plays by default.
 		if (PlayerPrefs.GetInt ("volume")==1) {
@@ -88,10 +88,10 @@ public class GameConTroler : MonoBehaviour {
 	/// Each run spawns one enemy, waits 0.5 to 3 seconds of scaled time, then restarts itself, so
 	/// spawning halts while timeScale is 0.
 	/// </summary>
-	IEnumerator InstanceEnermies(){
+	IEnumerator InstanceEnemies(){
 		RandomEnemies ();
 		yield return new WaitForSeconds (UnityEngine.Random.Range(0.5f,3.0f));
-		StartCoroutine (InstanceEnermies ());
+		StartCoroutine (InstanceEnemies ());
 	}
 	private void RandomItem(){
 		// p ranges 0 to 6; a roll of 6 spawns nothing, so about one roll in seven is skipped. item

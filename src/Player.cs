@@ -466,13 +466,13 @@ public class Player : MonoBehaviour {
 		}
 		if(col.gameObject.tag == "bomb"){
 			ad.PlayOneShot(clipBom);
-			GameObject[] enemys = GameObject.FindGameObjectsWithTag("enemies");
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemies");
 			GameObject[] bots = GameObject.FindGameObjectsWithTag("bot");
-			if(enemys != null  || bots != null){
+			if(enemies != null  || bots != null){
 				// countItem counts only objects tagged "enemies"; bots are destroyed but not
 				// counted.
-				countItem = enemys.Length;
-				foreach(GameObject enemy in enemys){
+				countItem = enemies.Length;
+				foreach(GameObject enemy in enemies){
 					GameObject bombA = Instantiate(bombeffect,enemy.transform.position,transform.rotation) as GameObject;
 					Destroy(bombA,0.5f);
 					Destroy(enemy.gameObject);
@@ -516,11 +516,11 @@ public class Player : MonoBehaviour {
         
         if (other.gameObject.tag == "bomb") {
 			ad.PlayOneShot(clipBom);
-			GameObject[] enemys = GameObject.FindGameObjectsWithTag("enemies");
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemies");
             GameObject[] bots = GameObject.FindGameObjectsWithTag("bot");
-            if(enemys !=null || bots != null){
-				countItem = enemys.Length;
-				foreach(GameObject enemy in enemys){
+            if(enemies !=null || bots != null){
+				countItem = enemies.Length;
+				foreach(GameObject enemy in enemies){
 					GameObject bombA = Instantiate(bombeffect,enemy.transform.position,transform.rotation) as GameObject;
 					Destroy(bombA,0.5f);
 					Destroy(enemy.gameObject);
